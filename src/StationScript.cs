@@ -1,0 +1,98 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class StationScript : MonoBehaviour {
+
+    //will be used to print info text
+    public Text text;
+    public int Cost;
+
+    private GameObject player; 
+    private Inventory inventory;
+    private PlayerStatus status;
+
+    private WaveSystem waves;
+    private int currentWave;
+    private GameObject spawner;
+
+    private bool f1 = true;
+    private bool f2 = true;
+
+	// Use this for initialization
+	void Start () {
+        player = GameObject.FindGameObjectWithTag("Player");
+        inventory = player.GetComponent<Inventory>();
+        status = player.GetComponent<PlayerStatus>();
+        spawner = GameObject.FindGameObjectWithTag("Spawner");
+        waves = spawner.GetComponent<WaveSystem>();
+	}
+
+    // Update is called once per frame
+    void Update() //in case items can be bought after every wave
+    {
+        // A new wave allows one purchase of each item again.
+        if (currentWave != waves.waveNum) {
+            currentWave = waves.waveNum;
+            f1 = true;
+            f2 = true;
+        }
+    }
+
+    void OnTriggerEnter(Collider other)
+    {
+        if (other.tag == "Player")
+        {
+            text.color = new Color(0, 0, 0, 1);
+
+            if (tag == "Elixir")
+            {
+                text.text = "Press (Q) to Buy HP & Mana";
+            }
+            else
+            {
+                text.text = "Press (Q) to Buy Sheild";
+            }
+        }
+    }
+
+    void OnTriggerExit(Collider other)
+    {
+        if (other.tag == "Player")
+        {
+            text.color = Color.clear;
+        }
+    }
+
+    void OnTriggerStay(Collider other) //if player is at station and pressed Q to buy the item
+    {
+        // Score is charged before the inventory check, so a refused or repeated buy still costs
+        // Cost.
+        if (other.tag == "Player" && Input.GetKeyDown(KeyCode.Q) && status.ConsumeScore(Cost))
+        {
+            if (tag == "Elixir")
+            {
+                // Once f1 is false, the AddItem call is skipped and only f1 is reset, until the
+                // next wave.
+                if (f1 && !inventory.AddItem("Elixir"))
+                {
+                    text.text = "You can only have one Elixir";
+                }
+                else
+                {
+                    f1 = false;
+                }
+            }
+            else
+            {
+                if(f2 && !inventory.AddItem("BlueBead"))
+                {
+                    text.text = "You can only have one Blue Bead";
+                }
+                else
+                { 
+                    f2 = false;
+                }
+            }
+        }
+    }
+}
