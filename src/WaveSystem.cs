@@ -157,9 +157,8 @@ public class WaveSystem : MonoBehaviour
 				}
 				else
 				{
-					// Any leftover probability goes to SlowWeak, so SlowStrong is never picked
-					// here.
-					enemy = SlowWeak;
+					// The leftover probability goes to SlowStrong.
+					enemy = SlowStrong;
 				}
 
 				groups[i].Enqueue(enemy.Prefab);
