@@ -8,8 +8,9 @@ namespace UnityEngine
 {
     public class Object
     {
-        public string name;
         internal bool destroyed;
+
+        public virtual string name { get; set; }
 
         public static implicit operator bool(Object o) => o is not null && !o.destroyed;
 
@@ -100,6 +101,7 @@ namespace UnityEngine
         internal bool awoken, started;
 
         public GameObject gameObject { get; internal set; }
+        public override string name { get => gameObject.name; set => gameObject.name = value; }
         public Transform transform => gameObject.transform;
         public string tag => gameObject.tag;
 
