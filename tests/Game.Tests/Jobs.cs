@@ -173,6 +173,11 @@ public class Jobs
         Assert.Equal("Prepare for Wave 1", label.text);
         Do("wait 0.2");
         Assert.Equal("Wave 1 Started!", label.text);
+        Do("wait 1.2");
+        Assert.Equal(1, label.color.a);
+        for (int frame = 0; frame < 1000 && All<Spawner>().Any(s => s.Queue.Count > 0); frame++) Host.Frame();
+        Do("wait 0.04");
+        Assert.Equal(("Wave 1 Started!", 10), (label.text, All<Enemy>().Length));
         Assert.Equal(new Dictionary<string, int> { ["SlowWeak"] = 10 }, PlayWave(1));
         Assert.Equal("Prepare for Wave 2", Find<WaveSystem>().WaveLbl.GetComponent<Text>().text);
     }

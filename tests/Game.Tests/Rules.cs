@@ -72,11 +72,16 @@ public class Rules
     public void TheClickAfterResumeFiresNothing()
     {
         Load(2);
-        Do("click pauseClicked");
+        Do("press Escape");
         Do("click resumeClicked");
         Do("press Mouse0");
         Do("wait 0.4");
         Assert.Equal(100, Status.Mana);
+        Do("press Mouse0");
+        Do("wait 0.4");
+        Assert.Equal(95, Status.Mana);
+        Do("click pauseClicked");
+        Do("press Escape");
         Do("press Mouse0");
         Do("wait 0.4");
         Assert.Equal(95, Status.Mana);
@@ -86,10 +91,11 @@ public class Rules
     public void EscapeDoesNothingAfterGameOver()
     {
         Load(2);
+        Do("press Escape");
         Status.HP = 0;
         Do("wait 0.04");
         Do("press Escape");
-        Assert.False(Find<Pause>().pauseMenu.activeSelf);
+        Assert.True(Find<Pause>().pauseMenu.activeSelf);
         Assert.Equal(0, Time.timeScale);
     }
 }
