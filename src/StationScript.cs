@@ -65,19 +65,17 @@ public class StationScript : MonoBehaviour {
 
     void OnTriggerStay(Collider other) //if player is at station and pressed Q to buy the item
     {
-        // Score is charged before the inventory check, so a refused or repeated buy still costs
-        // Cost.
-        if (other.tag == "Player" && Input.GetKeyDown(KeyCode.Q) && status.ConsumeScore(Cost))
+        // Cost is charged only when the item is granted, so a refused or repeated buy costs nothing.
+        if (other.tag == "Player" && Input.GetKeyDown(KeyCode.Q) && status.score >= Cost)
         {
             if (tag == "Elixir")
             {
-                // Once f1 is false, the AddItem call is skipped and only f1 is reset, until the
-                // next wave.
+                // Once f1 is false, the AddItem call is skipped, until the next wave.
                 if (f1 && !inventory.AddItem("Elixir"))
                 {
                     text.text = "You can only have one Elixir";
                 }
-                else
+                else if (f1 && status.ConsumeScore(Cost))
                 {
                     f1 = false;
                 }
@@ -88,7 +86,7 @@ public class StationScript : MonoBehaviour {
                 {
                     text.text = "You can only have one Blue Bead";
                 }
-                else
+                else if (f2 && status.ConsumeScore(Cost))
                 { 
                     f2 = false;
                 }

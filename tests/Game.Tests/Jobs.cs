@@ -229,7 +229,7 @@ public class Jobs
         Do("press Alpha1");
         Assert.Equal(100, Status.HP);
         Do("press Q");
-        Assert.False(Status.GetComponent<Inventory>().UIPanel.gameObject.activeSelf);
+        Assert.Equal((30, false), (Status.score, Status.GetComponent<Inventory>().UIPanel.gameObject.activeSelf));
         Status.transform.position = new Vector3(0, 0, 0);
         Do("wait 0.04");
         Assert.Equal(0, prompt.color.a);

@@ -63,7 +63,7 @@ public class Rules
         Status.transform.position = new Vector3(10, 0, -10);
         Do("wait 0.04");
         Do("press Q");
-        Assert.Equal("You can only have one Elixir", Find<StationScript>().text.text);
+        Assert.Equal(("You can only have one Elixir", 50), (Find<StationScript>().text.text, Status.score));
         Do("wait 0.02");
         Assert.Equal(1, inventory.UIPanel.childCount);
     }
