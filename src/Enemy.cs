@@ -62,7 +62,7 @@ public class Enemy : MonoBehaviour
         transform.LookAt(player.transform);
 
         //Smoothly change speed
-        float speed = ((transform.position - prevPos).magnitude) * 100;
+        float speed = ((new Vector3(transform.position.x, 0, transform.position.z) - prevPos).magnitude) * 100;
         // Exponential smoothing: each frame keeps 92% of the old speed and takes 8% of the new
         // one.
         smoothSpeed = smoothSpeed * 0.92f + speed * 0.08f;
@@ -72,8 +72,7 @@ public class Enemy : MonoBehaviour
             anim.SetFloat("Speed", smoothSpeed);
         }
         prevPos = transform.position;
-        // The stored position drops its height, so vertical motion also counts toward the next
-        // speed.
+        // The stored position drops its height, as the speed above does, so only ground motion counts.
         prevPos.y = 0;
     }
 
@@ -138,7 +137,8 @@ public class Enemy : MonoBehaviour
     {
         print("slowed");
         slowed = true;
-        // Every slow schedules its own clear, so an earlier clear can end a later slow early.
+        // A new slow replaces the pending clear, so it lasts its full 4 s.
+        CancelInvoke("clearSlow");
         Invoke("clearSlow", 4);
     }
     void clearSlow()

@@ -16,20 +16,22 @@ public class PlayerStatus : MonoBehaviour
     Inventory inventory;
     GameObject player;
     GameOver gameover;
+    Pause pause;
 
     void Start()
     {
         player = GameObject.FindGameObjectWithTag("Player");
         inventory = player.GetComponent<Inventory>();
         gameover = FindObjectOfType<GameOver>();
+        pause = FindObjectOfType<Pause>();
     }
 
     void Update()
     {
-        if (Input.GetKeyDown(KeyCode.Alpha1)) {
+        if (!pause.isPaused() && Input.GetKeyDown(KeyCode.Alpha1)) {
             inventory.RemItem(0);
         }
-        else if (Input.GetKeyDown(KeyCode.Alpha2)) {
+        else if (!pause.isPaused() && Input.GetKeyDown(KeyCode.Alpha2)) {
             inventory.RemItem(1);
         }
 

@@ -123,6 +123,9 @@ namespace UnityEngine
         // Calls the named method of this behaviour after time seconds of scaled time.
         public void Invoke(string methodName, float time) => Host.invokes.Add((this, methodName, Time.time + time));
 
+        // Drops the pending calls of the named method of this behaviour.
+        public void CancelInvoke(string methodName) => Host.invokes.RemoveAll(i => i.target == this && i.method == methodName);
+
         public static void print(object message) => Console.WriteLine(message);
     }
 
