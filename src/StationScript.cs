@@ -15,8 +15,8 @@ public class StationScript : MonoBehaviour {
     private int currentWave;
     private GameObject spawner;
 
-    private bool f1 = true;
-    private bool f2 = true;
+    private bool canBuyElixir = true;
+    private bool canBuyBead = true;
 
 	// Use this for initialization
 	void Start () {
@@ -33,8 +33,8 @@ public class StationScript : MonoBehaviour {
         // A new wave allows one purchase of each item again.
         if (currentWave != waves.waveNum) {
             currentWave = waves.waveNum;
-            f1 = true;
-            f2 = true;
+            canBuyElixir = true;
+            canBuyBead = true;
         }
     }
 
@@ -70,25 +70,25 @@ public class StationScript : MonoBehaviour {
         {
             if (tag == "Elixir")
             {
-                // Once f1 is false, the AddItem call is skipped, until the next wave.
-                if (f1 && !inventory.AddItem("Elixir"))
+                // Once canBuyElixir is false, the AddItem call is skipped, until the next wave.
+                if (canBuyElixir && !inventory.AddItem("Elixir"))
                 {
                     text.text = "You can only have one Elixir";
                 }
-                else if (f1 && status.ConsumeScore(Cost))
+                else if (canBuyElixir && status.ConsumeScore(Cost))
                 {
-                    f1 = false;
+                    canBuyElixir = false;
                 }
             }
             else
             {
-                if(f2 && !inventory.AddItem("BlueBead"))
+                if(canBuyBead && !inventory.AddItem("BlueBead"))
                 {
                     text.text = "You can only have one Blue Bead";
                 }
-                else if (f2 && status.ConsumeScore(Cost))
+                else if (canBuyBead && status.ConsumeScore(Cost))
                 { 
-                    f2 = false;
+                    canBuyBead = false;
                 }
             }
         }
