@@ -109,9 +109,9 @@ public class Enemy : MonoBehaviour
             status.AddScore(score);
 
             //create bubble to show the regained mana when killing the ghost
-            GameObject temp = Instantiate(BubblePrefab);
-            temp.transform.position = transform.position + new Vector3(0, 2, 0);
-            temp.GetComponentInChildren<Text>().text = "+" + regainValue;
+            GameObject bubble = Instantiate(BubblePrefab);
+            bubble.transform.position = transform.position + new Vector3(0, 2, 0);
+            bubble.GetComponentInChildren<Text>().text = "+" + regainValue;
 
         }
     }
