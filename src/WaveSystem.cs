@@ -118,23 +118,22 @@ public class WaveSystem : MonoBehaviour
 			return;
 		}
 
-		int x = waveNum;
 		// Size of the wave grows by 30 every fifth wave and by 12 within each block of five. Wave
 		// 6 gives 2*30+0 = 60, wave 7 gives 72, wave 10 gives 108, and wave 11 drops back to 90.
-		int toSpawn = (Mathf.CeilToInt(x / 5f))*30 + ((x-1) % 5) * 12;
+		int toSpawn = (Mathf.CeilToInt(waveNum / 5f))*30 + ((waveNum-1) % 5) * 12;
 		// The SlowWeak share shrinks as waves grow. At wave 8, log2(8) = 3, so 0.05 + 1.5/4 =
 		// 0.425.
-		float pSlowWeak = 0.05f + 1.5f / (Mathf.Log(x, 2) + 1);
-		float pFastWeak = (1 - pSlowWeak) * (0.05f + 1.5f / (Mathf.Log(x, 2) + 1));
-		float pFastStrong = (1 - pSlowWeak - pFastWeak) * (0.05f +2.5f / (Mathf.Log(x, 2) + 1));
+		float pSlowWeak = 0.05f + 1.5f / (Mathf.Log(waveNum, 2) + 1);
+		float pFastWeak = (1 - pSlowWeak) * (0.05f + 1.5f / (Mathf.Log(waveNum, 2) + 1));
+		float pFastStrong = (1 - pSlowWeak - pFastWeak) * (0.05f +2.5f / (Mathf.Log(waveNum, 2) + 1));
 
-		float[] toSpawnGroup = new float[4];
+		float[] toSpawnGroup = new float[groups.Length];
 		toSpawnGroup[0] = 0.15f * toSpawn;
 		toSpawnGroup[1] = 0.25f * toSpawn;
 		toSpawnGroup[2] = 0.5f * toSpawn;
 		toSpawnGroup[3] = 0.1f * toSpawn;
 
-		for (int i = 0; i < 4; ++i)
+		for (int i = 0; i < groups.Length; ++i)
 		{
 			// Each enemy's Weight must be above zero or this loop never ends. A group can
 			// overshoot its budget by less than one enemy's weight.
