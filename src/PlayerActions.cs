@@ -25,11 +25,6 @@ public class PlayerActions : MonoBehaviour
     {
         if (!pause.isPaused())
         {
-            // This spawn point is computed but unused in Update; the fire methods compute their
-            // own after the delay.
-            Vector3 spawnPos = transform.position + transform.eulerAngles.normalized;
-            spawnPos.y = transform.localScale.y * 0.75f;
-
             //Right Click Button for special attack
             if (Input.GetMouseButtonUp(1) && stats.Mana >= specialAttack.GetComponent<Bullet>().manaNeeded)
             {
