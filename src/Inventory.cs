@@ -42,15 +42,15 @@ public class Inventory : MonoBehaviour
         return res;
     }
 
-    public bool RemItem(int item)
+    public bool RemItem(int slot)
     {
         // Slot indices beyond the held items fail without changing anything.
-        if (currItems.Count <= item)
+        if (currItems.Count <= slot)
         {
             return false;
         }
-        string it = currItems[item];
-        if (it == "Elixir")
+        string item = currItems[slot];
+        if (item == "Elixir")
         {
             // Fullness is compared exactly to 100, so values like 99.9 still consume the elixir.
             if (stats.HP == 100 && stats.Mana == 100)
@@ -68,7 +68,7 @@ public class Inventory : MonoBehaviour
             }
             stats.FillSheild();
         }
-        currItems.Remove(currItems[item]);
+        currItems.Remove(currItems[slot]);
 
         refreshUI();
         return true;
